@@ -164,29 +164,36 @@ public static class Example
 	public static void Run (string line)
 	{
 		string[] w=Regex.Matches(line,"\"([^\"]*)\"|\\S+").Select(m=>m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
-		GameObject o=w.Length>1 ? Find(w[1]) : null, other=w.Length>3 ? Find(w[3]) : null;
 		if(w.Length==0)
 		{
+			return;
 		}
-		else if(w[0]=="wait")
+		GameObject o=w.Length>1 ? Find(w[1]) : null;
+		if(w[0]=="wait")
 		{
 			Engine.Step(Number(w[1]));
 		}
 		else if(w[0]=="call")
 		{
-			Send(w[1],w[2],p=>w.Skip(3).Select((a,i)=>Convert.ChangeType(a,p[i].ParameterType,CultureInfo.InvariantCulture)).ToArray());
-		}
-		else if(w[0]=="touch" && other!=null)
-		{
-			Send(w[1],w[2],p=>new[]{w[2]=="OnCollisionEnter" ? new Collision{gameObject=other} : (object)other.GetComponent<Collider>()});
+			Send(o,w[1],w[2],p=>w.Skip(3).Select((a,i)=>Convert.ChangeType(a,p[i].ParameterType,CultureInfo.InvariantCulture)).ToArray());
 		}
 		else if(!"touch move speed set show".Split(' ').Contains(w[0]))
 		{
 			Console.WriteLine("unknown command "+w[0]);
 		}
-		else if(o==null || other==null && w[0]=="touch")
+		else if(o==null)
 		{
-			Console.WriteLine("no object "+(o==null ? w[1] : w[3]));
+			Console.WriteLine("no object "+w[1]);
+		}
+		else if(w[0]=="touch")
+		{
+			GameObject other=Find(w[3]);
+			if(other==null)
+			{
+				Console.WriteLine("no object "+w[3]);
+				return;
+			}
+			Send(o,w[1],w[2],p=>new[]{w[2]=="OnCollisionEnter" ? new Collision{gameObject=other} : (object)other.GetComponent<Collider>()});
 		}
 		else if(w[0]=="move")
 		{
@@ -200,9 +207,13 @@ public static class Example
 		else if(w[0]=="set")
 		{
 			Component c=o.components.FirstOrDefault(k=>k.GetType().GetField(w[2])!=null);
-			FieldInfo field=c?.GetType().GetField(w[2]);
-			field?.SetValue(c,Convert.ChangeType(w[3],field.FieldType,CultureInfo.InvariantCulture));
-			Console.Write(field==null ? "no field "+w[2]+" on "+w[1]+"\n" : "");
+			if(c==null)
+			{
+				Console.WriteLine("no field "+w[2]+" on "+w[1]);
+				return;
+			}
+			FieldInfo field=c.GetType().GetField(w[2]);
+			field.SetValue(c,Convert.ChangeType(w[3],field.FieldType,CultureInfo.InvariantCulture));
 		}
 		else
 		{
@@ -222,24 +233,31 @@ public static class Example
 	/// <summary>
 	/// Calls the method on each of the object's components that has it, or on a static class.
 	/// </summary>
-	static void Send (string target, string method, Func<ParameterInfo[],object[]> args)
+	static void Send (GameObject o, string target, string method, Func<ParameterInfo[],object[]> args)
 	{
-		GameObject o=Find(target);
-		Type type=typeof(InGame).Assembly.GetType(target);
-		object[] receivers=o!=null ? o.components.ToArray() : type!=null ? new object[]{null} : new object[0];
+		Type type=o==null ? typeof(InGame).Assembly.GetType(target) : null;
+		if(o==null && type==null)
+		{
+			Console.WriteLine("no object "+target);
+			return;
+		}
+		object[] receivers=o!=null ? o.components.ToArray() : new object[]{null};
 		MethodInfo[] called=receivers.Select(r=>Engine.Method(r==null ? type : r.GetType(),method)).ToArray();
 		for(int i=0;i<receivers.Length;i++)
 		{
 			called[i]?.Invoke(receivers[i],BindingFlags.DoNotWrapExceptions,null,args(called[i].GetParameters()),null);
 		}
-		Console.Write(o==null && type==null ? "no object "+target+"\n" : called.All(m=>m==null) ? "no method "+method+" on "+target+"\n" : "");
+		if(called.All(m=>m==null))
+		{
+			Console.WriteLine("no method "+method+" on "+target);
+		}
 	}
 
 	static string[] Members (Component c)
 	{
-		return c.GetType().GetMembers().Where(m=>m.DeclaringType.IsSubclassOf(typeof(Component)))
-			.Select(m=>m is FieldInfo ? m.Name+"="+Format(((FieldInfo)m).GetValue(c)) : m is PropertyInfo ? m.Name+"="+Format(((PropertyInfo)m).GetValue(c)) : null)
-			.Where(m=>m!=null).ToArray();
+		return c.GetType().GetFields().Cast<MemberInfo>().Concat(c.GetType().GetProperties())
+			.Where(m=>m.DeclaringType.IsSubclassOf(typeof(Component)))
+			.Select(m=>m.Name+"="+Format(m is FieldInfo ? ((FieldInfo)m).GetValue(c) : ((PropertyInfo)m).GetValue(c))).ToArray();
 	}
 
 	static string Format (object value)
