@@ -83,13 +83,18 @@ public class GameStarterTimer : MonoBehaviour
 					EnableIngameUI();
 					gameObject.GetComponent<UILabel>().text="Go";
 					timer_start=false;
-					// The first enemy spawns only when the countdown ends, and this object then
-					// switches itself off.
+					// The first enemy spawns only when the countdown ends, and this object
+					// switches itself off a second later, once "Go" has shown.
 					enemymanager.InitializeEnemyCar();
-					gameObject.SetActive(false);
+					Invoke("HideTimer",1.0f);
 				}
 			}
 		}
+	}
+
+	void HideTimer ()
+	{
+		gameObject.SetActive(false);
 	}
 
 	void SetControlsValues ()

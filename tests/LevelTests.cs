@@ -78,7 +78,7 @@ public class LevelTests
 		Assert.Equal("3",C<UILabel>("Timer").text);
 		Run("wait 3");
 		Assert.Equal("Go",C<UILabel>("Timer").text);
-		Assert.False(O("Timer").activeSelf);
+		Assert.True(O("Timer").activeSelf);
 		foreach(string shown in new[]{"Traffic Panel","Fire Button","Rocket Button","Level Timer","Level Target","Enemy(Clone)"})
 		{
 			Assert.True(O(shown).activeSelf,shown);
@@ -95,7 +95,7 @@ public class LevelTests
 		Example.Build();
 		Assert.False(O("Bike Controls").activeSelf);
 		Assert.True(C<PlayerController>("Player").enabled);
-		Run("wait 4");
+		Run("wait 5");
 		Assert.False(O("Timer").activeSelf);
 		Assert.True(C<CarControllerV2>("Player").useAccelerometerForSteer);
 	}
