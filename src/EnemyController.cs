@@ -48,7 +48,7 @@ public class EnemyController : MonoBehaviour
 	{
 		// Once the player is more than 200 units ahead, the rider drops to 15 so the player can
 		// catch up.
-		if(playerCar.transform.localPosition.z > gameObject.transform.localPosition.z + 200 )
+		if(playerCar.transform.localPosition.z > transform.localPosition.z + 200 )
 		{
 			speed = 15;
 		}
@@ -117,8 +117,8 @@ public class EnemyController : MonoBehaviour
 
 			// Disabling, untagging and making the collider solid stop further hits and hide it
 			// from the tag lookup for "Enemy".
-			gameObject.GetComponent<EnemyController>().enabled=false;
-			gameObject.GetComponent<EnemyController>().tag="Untagged";
+			enabled=false;
+			tag="Untagged";
 			gameObject.GetComponent<BoxCollider>().isTrigger=false;
 
 		}

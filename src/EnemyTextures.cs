@@ -17,11 +17,11 @@ public class EnemyTextures : MonoBehaviour {
 
 	void BikeTextureAssign ()
 	{
-		gameObject.transform.FindChild("bike_crb").GetComponent<SkinnedMeshRenderer>().material=BikeMaterial[Random.Range(0,BikeMaterial.Length)];
+		transform.FindChild("bike_crb").GetComponent<SkinnedMeshRenderer>().material=BikeMaterial[Random.Range(0,BikeMaterial.Length)];
 	}
 
 	void EnemyPlayerTextureAssign ()
 	{
-		gameObject.transform.FindChild("biker-v3").GetComponent<SkinnedMeshRenderer>().material=PlayerMaterial[Random.Range(0,PlayerMaterial.Length)];	
+		transform.FindChild("biker-v3").GetComponent<SkinnedMeshRenderer>().material=PlayerMaterial[Random.Range(0,PlayerMaterial.Length)];	
 	}
 }

@@ -50,7 +50,7 @@ public class GameStarterTimer : MonoBehaviour
 	{
 		PlayerPrefs.SetInt("BikeControls",1);
 		timer_start=true;
-		Destroy(bikeControlsPanel.gameObject);
+		Destroy(bikeControlsPanel);
 		playerCar.GetComponent<PlayerController>().enabled=true;
 	}
 	/// <summary>
@@ -60,7 +60,7 @@ public class GameStarterTimer : MonoBehaviour
 	{
 		PlayerPrefs.SetInt("BikeControls",2);
 		timer_start=true;
-		Destroy(bikeControlsPanel.gameObject);
+		Destroy(bikeControlsPanel);
 		playerCar.GetComponent<PlayerController>().enabled=true;
 	}
 

@@ -44,7 +44,7 @@ public class Pickups : MonoBehaviour {
 		{
 			for( int i=0 ; i<total_Pickups.Length ; i++ )
 			{
-				total_Pickups[i].gameObject.SetActive(val);
+				total_Pickups[i].SetActive(val);
 				print ("pickUp_on or off == " + total_Pickups[i]);
 			}
 		}

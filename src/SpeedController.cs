@@ -26,7 +26,7 @@ public class SpeedController : MonoBehaviour
 		// The enemy may be destroyed within the 7 seconds.
 		if(obj!=null)
 		{
-			obj.gameObject.GetComponent<EnemyController>().speed=10;
+			obj.GetComponent<EnemyController>().speed=10;
 		}
 	}
 

@@ -41,12 +41,12 @@ public class TrafficCars : MonoBehaviour
 		print("**********"+gameObject.name);
 		print("@@@@@@@@@@"+col.gameObject.name) ;
 
-		if(col.transform.gameObject.tag == "Enemy")
+		if(col.gameObject.tag == "Enemy")
 		{
 			print("***((())**"+gameObject.name);
 			TrafficRePosition();
 		}
-		if(col.transform.gameObject.tag== "Player")
+		if(col.gameObject.tag== "Player")
 		{
 			print("***((())**"+gameObject.name);
 			InvokeRepeating("PlayerDistanceCheck",0,1);

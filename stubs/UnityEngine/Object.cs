@@ -73,7 +73,6 @@ public class GameObject : Object
 		Engine.objects.Add(this);
 	}
 
-	public GameObject gameObject => this;
 	public bool activeSelf => active;
 	internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 	public void SetActive(bool value) { active = value; }

@@ -94,7 +94,6 @@ public class Animator : Behaviour
 public class Collision
 {
 	public GameObject gameObject;
-	public Transform transform => gameObject.transform;
 }
 
 public static class Physics
