@@ -57,14 +57,11 @@ public class Pickups : MonoBehaviour {
 	/// </summary>
 	public void SetPickUps (int pickUpsInc)
 	{
-		int currentPickUps=GetPickUps();
-		int totalPickUps=currentPickUps+pickUpsInc;
-		PlayerPrefs.SetInt("TotalNumberOfPickUps",totalPickUps);
+		PlayerPrefs.SetInt("TotalNumberOfPickUps",GetPickUps()+pickUpsInc);
 	}
 	
 	public int GetPickUps()
 	{
-		int i=PlayerPrefs.GetInt("TotalNumberOfPickUps",0);
-		return i;	
+		return PlayerPrefs.GetInt("TotalNumberOfPickUps",0);
 	}	
 }
