@@ -6,7 +6,7 @@ public class PlayerController : MonoBehaviour {
 	public GameObject startingpoint;
 	public GameObject hurryUplbl;
 	public GameObject negitiveSignImg;
-	private GameObject enemyPosition;
+	private GameObject enemy;
 
 	public InGame ingame;
 
@@ -92,23 +92,23 @@ public class PlayerController : MonoBehaviour {
 		obj.GetComponent<BoxCollider>().enabled=true;
 	}
 
-	void SaveEnemyPosition ()
+	void FindEnemy ()
 	{
-		enemyPosition=GameObject.FindGameObjectWithTag("Enemy");
+		enemy=GameObject.FindGameObjectWithTag("Enemy");
 	}
 
 	void DirectionCheck ()
 	{
         // Re-finds an enemy when the cached one was destroyed.
-        if(enemyPosition == null)
+        if(enemy == null)
 		{
-			SaveEnemyPosition();
+			FindEnemy();
 		}
-		if(enemyPosition == null)
+		if(enemy == null)
 		{
 			return;
 		}
-		dist= gameObject.transform.position-enemyPosition.transform.position;
+		dist= gameObject.transform.position-enemy.transform.position;
 		// More than 200 units ahead of the enemy shows hurry-up; more than 400 ends the run by
 		// zeroing the timer.
 		if(dist.z>200)
