@@ -141,7 +141,7 @@ public class EnemyController : MonoBehaviour
 
 	void Fire_Initialize()
 	{
-		fireobj = Instantiate (fire_prefab, gameObject.transform.position, Quaternion.identity) as GameObject;
+		fireobj = Instantiate (fire_prefab, transform.position, Quaternion.identity) as GameObject;
 		gameObject.GetComponent<BoxCollider>().enabled=true;
 		Invoke("DestroyCar",4.0f);
 

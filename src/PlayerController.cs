@@ -108,7 +108,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			return;
 		}
-		dist= gameObject.transform.position-enemy.transform.position;
+		dist= transform.position-enemy.transform.position;
 		// More than 200 units ahead of the enemy shows hurry-up; more than 400 ends the run by
 		// zeroing the timer.
 		if(dist.z>200)
